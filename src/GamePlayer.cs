@@ -32,4 +32,10 @@ public class GamePlayer : MonoBehaviour
 		}
 	}
 
+	// Ends the level through level_handelling, which shares this object.
+	void LevelComplete()
+	{
+		GetComponent<level_handelling>().LevelComplete();
+	}
+
 }

@@ -75,8 +75,8 @@ public class level_handelling : MonoBehaviour {
     public Material[] ChangingMaterial;
 
     /// <summary>
-    /// Static fields keep their values across scene loads, so Start resets IsComplete and
-    /// IsPloughing explicitly.
+    /// Static fields keep their values across scene loads, so Start resets IsComplete, IsPloughing
+    /// and the field counts explicitly.
     /// </summary>
     public static int i_hit = 0;
 
@@ -124,6 +124,8 @@ public class level_handelling : MonoBehaviour {
         FertilizerDrum.SetActive(false);
         IsComplete = false;
         IsPloughing = false;
+        FieldHandelling.fieldPercent = 0;
+        cropfield.cropFieldPercent = 0;
         lev10fieldPoint.SetActive(false);
         PloughDust.Stop();
         WaterSpray.SetActive(false);
