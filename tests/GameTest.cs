@@ -24,11 +24,17 @@ public abstract class GameTest
         mainUI.banner = mainUI.inter = null;
         level_handelling.IsComplete = false;
         Player.TaskNo = 0;
-        foreach (var type in new[] { typeof(Advertisement), typeof(admob.Admob) })
-            foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.NonPublic))
-                field.SetValue(null, null);
+        NoAds(typeof(Advertisement), typeof(admob.Admob));
         Engine.Log = Log.Add;
         Host.Start();
+    }
+
+    /// <summary>Clears what these ad stand-ins hold: nothing is initialised or loaded.</summary>
+    protected static void NoAds(params System.Type[] sdks)
+    {
+        foreach (var sdk in sdks)
+            foreach (var field in sdk.GetFields(BindingFlags.Static | BindingFlags.NonPublic))
+                field.SetValue(null, null);
     }
 
     protected static void Do(params string[] commands)

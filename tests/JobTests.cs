@@ -20,7 +20,7 @@ public class JobTests : GameTest
     [Fact]
     public void Job02_MenuStartShowsAdsLoadingThenTheMenu()
     {
-        Load(1);
+        Load(1, ("Sound", 0));
         Do("wait 0.9");
         Assert.Contains(Log, l => l.StartsWith("AdMob: banner defaultBanner"));
         Assert.True(Shown("loading"));
@@ -32,6 +32,7 @@ public class JobTests : GameTest
         Assert.True(Shown("mainMenu"));
         Assert.False(Shown("loading"));
         Assert.Equal(1, Pref("Sound"));
+        Assert.Equal(1, Obj("bg_music").GetComponent<AudioSource>().volume);
     }
 
     [Fact]
@@ -252,7 +253,9 @@ public class JobTests : GameTest
         Assert.True(Shown("seedBag"));
         Assert.True(Shown("marketCam"));
         Assert.False(Shown("Market"));
+        Assert.False(Tractor.GetComponent<RCCCarControllerV2>().steeringWheelControl);
         Do("wait 2.1");
+        Assert.True(Tractor.GetComponent<RCCCarControllerV2>().steeringWheelControl);
         Assert.False(Shown("marketCam"));
         Assert.True(Shown("levelEndPoint"));
     }
