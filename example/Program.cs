@@ -91,6 +91,7 @@ public static class Host
         Add<Rotate_Car>("Showroom", garage.gameObject);
         Fill();
         GameObject.Find("rewarded").SetActive(false);
+        foreach (var car in garage.vehicle.Skip(1)) car.SetActive(false);
         levels.gameObject.SetActive(false);
         garage.gameObject.SetActive(false);
     }
@@ -106,7 +107,9 @@ public static class Host
         level.vehicle = Add<RCCCarControllerV2>("Tractor").gameObject;
         level.vehicle.tag = "Player";
         level.vehicle.AddComponent<Rigidbody>();
-        level.vehicle.AddComponent<waterfillTrigger>().FillWaterBtn = Add<Transform>("waterbtn").gameObject;
+        var fillButton = Add<Transform>("waterbtn").gameObject;
+        fillButton.SetActive(false);
+        level.vehicle.AddComponent<waterfillTrigger>().FillWaterBtn = fillButton;
         Add<MeshRenderer>("Tractor_mat", level.vehicle).materials = new[] { new Material(), new Material() };
         level.availableMaterial = Enumerable.Range(0, 5).Select(i => new Material()).ToArray();
         level.trolley = Add<Rigidbody>("trolley").gameObject;
