@@ -37,7 +37,7 @@ public static class Host
         if (words.Length == 0) return;
         if (words[0] == "call" && words.Length == 2 && words[1].Split('.') is { Length: 2 } tap)
         {
-            var script = Engine.Objects.SelectMany(o => o.GetComponents<MonoBehaviour>()).FirstOrDefault(s => s.GetType().Name == tap[0]);
+            var script = Engine.Scripts().FirstOrDefault(s => s.GetType().Name == tap[0]);
             if (script == null) Console.WriteLine("no script " + tap[0] + " in this scene");
             else if (script.GetType().GetMethod(tap[1]) == null) Console.WriteLine("no handler " + words[1]);
             else Engine.Call(script, tap[1]);
@@ -156,7 +156,7 @@ public static class Host
     /// </summary>
     static void Fill()
     {
-        foreach (var script in Engine.Objects.SelectMany(o => o.GetComponents<MonoBehaviour>()).ToList())
+        foreach (var script in Engine.Scripts())
             foreach (var field in script.GetType().GetFields().Where(f => !f.IsStatic && f.GetValue(script) == null))
             {
                 if (field.FieldType == typeof(GameObject))

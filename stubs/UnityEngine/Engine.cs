@@ -22,7 +22,7 @@ namespace UnityEngine
         public static bool Quit;
         public static readonly List<GameObject> Objects = new List<GameObject>();
         internal static int scene, nextScene = -1;
-        internal static readonly List<(double due, MonoBehaviour script, string method)> invokes = new List<(double, MonoBehaviour, string)>();
+        static readonly List<(double due, MonoBehaviour script, string method)> invokes = new List<(double, MonoBehaviour, string)>();
         static readonly List<(double due, MonoBehaviour script, IEnumerator routine)> routines = new List<(double, MonoBehaviour, IEnumerator)>();
         static double now;
         /// <summary>Due times within this of now count as reached, so float steps add up to whole seconds.</summary>
@@ -48,7 +48,7 @@ namespace UnityEngine
         public static void Frame()
         {
             now += Time.deltaTime;
-            var scripts = Objects.SelectMany(o => o.GetComponents<MonoBehaviour>()).ToList();
+            var scripts = Scripts();
             foreach (var script in scripts)
             {
                 if (!script.gameObject.activeInHierarchy) continue;
@@ -70,6 +70,9 @@ namespace UnityEngine
             if (nextScene >= 0) Load(nextScene);
         }
 
+        /// <summary>The scripts on the scene's objects, in the order the objects were made.</summary>
+        public static List<MonoBehaviour> Scripts() => Objects.SelectMany(o => o.GetComponents<MonoBehaviour>()).ToList();
+
         /// <summary>The two objects start (enter) or stop touching: each side's scripts hear of the other's collider.</summary>
         public static void Touch(GameObject a, GameObject b, bool enter)
         {
@@ -90,7 +93,7 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                Log(e.InnerException.GetType().Name + ": " + e.InnerException.Message + " in " + script.GetType().Name + "." + name);
+                LogException(e.InnerException, script.GetType().Name + "." + name);
             }
         }
 
@@ -113,9 +116,12 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                Log(e.GetType().Name + ": " + e.Message + " in " + script.GetType().Name);
+                LogException(e, script.GetType().Name);
             }
         }
+
+        /// <summary>As Unity's console shows an exception in a script's callback.</summary>
+        static void LogException(Exception e, string where) => Log(e.GetType().Name + ": " + e.Message + " in " + where);
     }
 
     public static class Time
