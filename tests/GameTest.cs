@@ -63,6 +63,13 @@ public abstract class GameTest
         Do("wait 3.1", "call mainUI.Play", "wait 0.1");
     }
 
+    /// <summary>The garage, opened from level selection.</summary>
+    protected static void Garage(params (string key, int value)[] prefs)
+    {
+        LevelSelection(prefs);
+        Do("call level_selection.Garage", "wait 0.1");
+    }
+
     protected static GameObject Obj(string name) => Engine.Objects.First(o => o.name == name);
     protected static bool Shown(string name) => Obj(name).activeInHierarchy;
     protected static string Text(string name) => Obj(name).GetComponent<Text>().text;

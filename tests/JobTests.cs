@@ -120,8 +120,7 @@ public class JobTests : GameTest
     [Fact]
     public void Job08_GarageBrowsesWithLockAndPrice()
     {
-        LevelSelection(("TotalCoins", 1500), ("VehicleSelection", 3));
-        Do("call level_selection.Garage", "wait 0.1");
+        Garage(("TotalCoins", 1500), ("VehicleSelection", 3));
         Assert.True(Shown("VehicleSelection"));
         Assert.Equal(0, Pref("VehicleSelection"));
         Assert.Equal("1500", Text("Coin_text"));
@@ -138,8 +137,8 @@ public class JobTests : GameTest
     [Fact]
     public void Job09_BuyAVehicle()
     {
-        LevelSelection(("TotalCoins", 1500));
-        Do("call level_selection.Garage", "wait 0.1", "call vehicle_selection.press_left", "call vehicle_selection.unlock");
+        Garage(("TotalCoins", 1500));
+        Do("call vehicle_selection.press_left", "call vehicle_selection.unlock");
         Assert.Equal(1, Pref("VehicleSel2"));
         Assert.Equal(500, Pref("TotalCoins"));
         Assert.Equal("500", Text("Coin_text"));
@@ -149,8 +148,8 @@ public class JobTests : GameTest
     [Fact]
     public void Job10_DriveTheChosenVehicle()
     {
-        LevelSelection(("VehicleSel2", 1));
-        Do("call level_selection.Garage", "wait 0.1", "call vehicle_selection.press_left", "call vehicle_selection.VehicleSelSelect");
+        Garage(("VehicleSel2", 1));
+        Do("call vehicle_selection.press_left", "call vehicle_selection.VehicleSelSelect");
         Assert.True(Shown("loading"));
         Do("wait 0.2");
         Assert.Contains("Unity Ads: showing video", Log);
@@ -163,8 +162,8 @@ public class JobTests : GameTest
     [Fact]
     public void Job11_AFinishedRewardedAdPays500()
     {
-        LevelSelection(("TotalCoins", 100));
-        Do("call level_selection.Garage", "wait 0.1", "call AdManager.ShowAd");
+        Garage(("TotalCoins", 100));
+        Do("call AdManager.ShowAd");
         Assert.Equal(600, Pref("TotalCoins"));
         Assert.Equal("600", Text("Coin_text"));
         Assert.False(Shown("rewarded"));

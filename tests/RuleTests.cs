@@ -53,8 +53,7 @@ public class RuleTests : GameTest
     [Fact]
     public void GaragePricesAndTheShortOfCoinsPath()
     {
-        LevelSelection(("TotalCoins", 2999));
-        Do("call level_selection.Garage", "wait 0.1");
+        Garage(("TotalCoins", 2999));
         foreach (var price in new[] { "1000", "3000", "5000", "10000" })
         {
             Do("call vehicle_selection.press_left");
@@ -72,8 +71,8 @@ public class RuleTests : GameTest
     [Fact]
     public void ALockedVehicleShowsTheCoinHintAndIsDroppedOnLeaving()
     {
-        LevelSelection();
-        Do("call level_selection.Garage", "wait 0.1", "call vehicle_selection.press_left", "call vehicle_selection.VehicleSelSelect");
+        Garage();
+        Do("call vehicle_selection.press_left", "call vehicle_selection.VehicleSelSelect");
         Assert.True(Shown("coin_bar"));
         Assert.False(Shown("loading"));
         Do("wait 2", "call vehicle_selection.no");
@@ -88,8 +87,7 @@ public class RuleTests : GameTest
     [Fact]
     public void AFailedRewardedAdShowsTheNoticeForTwoAndAHalfSeconds()
     {
-        LevelSelection();
-        Do("call level_selection.Garage", "wait 0.1");
+        Garage();
         NoAds(typeof(Advertisement));
         Do("call AdManager.ShowAd");
         Assert.True(Shown("rewarded"));
