@@ -480,6 +480,8 @@ public class level_handelling : MonoBehaviour {
         {
             GameObject.FindGameObjectWithTag("Player").GetComponent<RCCCarControllerV2>().steeringWheelControl = true;
         }
+        vehicle.GetComponent<Rigidbody>().isKinematic = false;
+        MiniMapCam.SetActive(true);
         waterFillCam.SetActive(false);
         waterbtn.SetActive(false);
         taskInstPanel.SetActive(true);
@@ -494,6 +496,8 @@ public class level_handelling : MonoBehaviour {
         {
             GameObject.FindGameObjectWithTag("Player").GetComponent<RCCCarControllerV2>().steeringWheelControl = true;
         }
+        vehicle.GetComponent<Rigidbody>().isKinematic = false;
+        MiniMapCam.SetActive(true);
         marketCam.SetActive(false);
         shopbtn.SetActive(false);
         taskInstPanel.SetActive(true);

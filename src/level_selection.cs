@@ -90,11 +90,11 @@ public class level_selection : MonoBehaviour {
         PlayerPrefs.SetInt("SelectLevel", val);
         // Here "right" goes to lower pages and "left" to higher ones, as press_left/press_right
         // show.
-        if (val <= 1)
+        if (pageNo <= 0)
         {
             right.GetComponent<Button>().interactable = false;
         }
-        else if (val >= 10)
+        else if (pageNo >= 2)
         {
             left.GetComponent<Button>().interactable = false;
         }

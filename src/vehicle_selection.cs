@@ -413,7 +413,8 @@ public class vehicle_selection : MonoBehaviour {
 	}
 	/// <summary>
 	/// Leaving while a locked vehicle is shown resets the saved choice to 0, so leaving does not
-	/// keep a locked vehicle selected. Index 0 is not checked.
+	/// keep a locked vehicle selected. Index 0 is not checked. The carousel goes back to index 0,
+	/// the index level_selection.Garage saves when it opens the garage again.
 	/// </summary>
 	public void backToLevel()
 	{
@@ -429,6 +430,14 @@ public class vehicle_selection : MonoBehaviour {
 			PlayerPrefs.SetInt("VehicleSelection",0);
 		else if(val==4 && PlayerPrefs.GetInt("VehicleSel5")==0)
 			PlayerPrefs.SetInt("VehicleSelection",0);
+		val=0;
+		for(int i=0;i<vehicle.Length;i++){
+			vehicle[i].SetActive(false);
+		}
+		vehicle[0].SetActive(true);
+		Unlock.SetActive(false);
+		coin_need.SetActive(false);
+		left.GetComponent<Button>().interactable=true;
 	}
 	void clickSound()
 	{

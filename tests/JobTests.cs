@@ -255,6 +255,8 @@ public class JobTests : GameTest
         Assert.False(Tractor.GetComponent<RCCCarControllerV2>().steeringWheelControl);
         Do("wait 2.1");
         Assert.True(Tractor.GetComponent<RCCCarControllerV2>().steeringWheelControl);
+        Assert.False(Tractor.GetComponent<Rigidbody>().isKinematic);
+        Assert.True(Shown("MiniMapCam"));
         Assert.False(Shown("marketCam"));
         Assert.True(Shown("levelEndPoint"));
     }
@@ -272,6 +274,8 @@ public class JobTests : GameTest
         Assert.False(Shown("watertankfill"));
         Do("wait 0.2");
         Assert.True(Shown("watertankfill"));
+        Assert.False(Tractor.GetComponent<Rigidbody>().isKinematic);
+        Assert.True(Shown("MiniMapCam"));
         Assert.True(Shown("levelEndPoint"));
         Assert.False(Shown("waterbtn"));
     }

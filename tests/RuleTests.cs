@@ -82,6 +82,10 @@ public class RuleTests : GameTest
         Assert.Equal(0, Pref("VehicleSelection"));
         Assert.True(Shown("LevelSelection"));
         Assert.Equal(1, Scene);
+        Do("call level_selection.Garage", "wait 0.1");
+        Assert.True(Shown("vehicle1"));
+        Assert.False(Shown("vehicle2"));
+        Assert.False(Shown("Unlock"));
     }
 
     [Fact]
