@@ -3,14 +3,14 @@ using UnityEngine.UI;
 using ChartboostSDK;
 using UnityEngine.Advertisements;
 /// <summary>
-/// Garage carousel. The shown index lives in val and in the VehicleSelection pref; unlock flags
-/// VehicleSel1 to VehicleSel5 belong to indices 0 to 4, priced 1000, 1000, 3000, 5000 and 10000
-/// coins.
+/// Garage carousel. The shown index lives in vehicle_index and in the VehicleSelection pref;
+/// unlock flags VehicleSel1 to VehicleSel5 belong to indices 0 to 4, priced 1000, 1000, 3000, 5000
+/// and 10000 coins.
 /// </summary>
 public class vehicle_selection : MonoBehaviour {
 
 
-	int val =0;
+	int vehicle_index =0;
 	public GameObject veh_Sel,lev_Sel;
 	public GameObject[] vehicle;
 	public GameObject left,right;
@@ -20,14 +20,14 @@ public class vehicle_selection : MonoBehaviour {
 	/// <summary>
 	/// Index picked when play starts; static so it outlives the load of scene 2.
 	/// </summary>
-	public static int counter=0;
+	public static int selected_vehicle=0;
 	public Material veh_mat;
 	public Texture defaultTexture;
 	float speed=40f;
     
 	void Start () 
 	{
-		val=0;
+		vehicle_index=0;
 		GameObject.Find("coin_value").GetComponent<Text>().enabled=false;
 
 
@@ -51,19 +51,19 @@ public class vehicle_selection : MonoBehaviour {
 		clickSound();
 		// Left raises the index, so the right button, which lowers it, becomes usable again.
 		right.GetComponent<Button>().interactable=true;
-		if(val<5){
-			val+=1;
+		if(vehicle_index<5){
+			vehicle_index+=1;
 		}
 		// Saved on every step because unlock, VehicleSelSelect and backToLevel read the index from
-		// the pref, not from val.
-		PlayerPrefs.SetInt("VehicleSelection",val);
+		// the pref, not from vehicle_index.
+		PlayerPrefs.SetInt("VehicleSelection",vehicle_index);
 		
-		// Hide all, then show only the one at val.
+		// Hide all, then show only the one at vehicle_index.
 		for(int i=0;i<vehicle.Length;i++){
 			vehicle[i].SetActive(false);
 		}
-		vehicle[val].SetActive(true);
-		if(val==0){
+		vehicle[vehicle_index].SetActive(true);
+		if(vehicle_index==0){
 			i_coin_val=1000;
 			if(PlayerPrefs.GetInt("VehicleSel1")==0){
 				Unlock.SetActive(true);
@@ -76,7 +76,7 @@ public class vehicle_selection : MonoBehaviour {
 				Unlock.SetActive(false);
 			}
 		}
-		else if(val==1){
+		else if(vehicle_index==1){
 			i_coin_val=1000;
 			if(PlayerPrefs.GetInt("VehicleSel2")==0){
 				Unlock.SetActive(true);
@@ -89,7 +89,7 @@ public class vehicle_selection : MonoBehaviour {
 				Unlock.SetActive(false);
 			}
 		}
-		else if(val==2){
+		else if(vehicle_index==2){
 			i_coin_val=3000;
 			if(PlayerPrefs.GetInt("VehicleSel3")==0){
 				Unlock.SetActive(true);
@@ -102,7 +102,7 @@ public class vehicle_selection : MonoBehaviour {
 				Unlock.SetActive(false);
 			}
 		}
-		else if(val==3){
+		else if(vehicle_index==3){
 			i_coin_val=5000;
 			if(PlayerPrefs.GetInt("VehicleSel4")==0){
 				Unlock.SetActive(true);
@@ -115,7 +115,7 @@ public class vehicle_selection : MonoBehaviour {
 				Unlock.SetActive(false);
 			}
 		}
-		else if(val==4){
+		else if(vehicle_index==4){
 			i_coin_val=10000;
 			if(PlayerPrefs.GetInt("VehicleSel5")==0){
 				Unlock.SetActive(true);
@@ -128,12 +128,12 @@ public class vehicle_selection : MonoBehaviour {
 				Unlock.SetActive(false);
 			}
 		}
-		if(val>0){
+		if(vehicle_index>0){
 			right.GetComponent<Button>().interactable=true;
 		}
 	
 		// Stops further left steps once index 4, the last priced one, is shown.
-		if(val>=4){
+		if(vehicle_index>=4){
 			left.GetComponent<Button>().interactable=false;
 		}
 	}
@@ -141,15 +141,15 @@ public class vehicle_selection : MonoBehaviour {
 	{
 		left.GetComponent<Button>().interactable=true;
 		clickSound();
-		if(val>0){
-			val-=1;
+		if(vehicle_index>0){
+			vehicle_index-=1;
 		}
-		PlayerPrefs.SetInt("VehicleSelection",val);
+		PlayerPrefs.SetInt("VehicleSelection",vehicle_index);
 		for(int i=0;i<vehicle.Length;i++){
 			vehicle[i].SetActive(false);
 		}
-		vehicle[val].SetActive(true);
-		if(val==0){
+		vehicle[vehicle_index].SetActive(true);
+		if(vehicle_index==0){
 			i_coin_val=1000;
 			if(PlayerPrefs.GetInt("VehicleSel1")==0){
 				Unlock.SetActive(true);
@@ -162,7 +162,7 @@ public class vehicle_selection : MonoBehaviour {
 				Unlock.SetActive(false);
 			}
 		}
-		else if(val==1){
+		else if(vehicle_index==1){
 			i_coin_val=1000;
 			if(PlayerPrefs.GetInt("VehicleSel2")==0){
 				Unlock.SetActive(true);
@@ -175,7 +175,7 @@ public class vehicle_selection : MonoBehaviour {
 				Unlock.SetActive(false);
 			}
 		}
-		else if(val==2){
+		else if(vehicle_index==2){
 			i_coin_val=3000;
 			if(PlayerPrefs.GetInt("VehicleSel3")==0){
 				Unlock.SetActive(true);
@@ -188,7 +188,7 @@ public class vehicle_selection : MonoBehaviour {
 				Unlock.SetActive(false);
 			}
 		}
-		else if(val==3){
+		else if(vehicle_index==3){
 			i_coin_val=5000;
 			if(PlayerPrefs.GetInt("VehicleSel4")==0){
 				Unlock.SetActive(true);
@@ -201,7 +201,7 @@ public class vehicle_selection : MonoBehaviour {
 				Unlock.SetActive(false);
 			}
 		}
-		else if(val==4){
+		else if(vehicle_index==4){
 			i_coin_val=10000;
 			if(PlayerPrefs.GetInt("VehicleSel5")==0){
 				Unlock.SetActive(true);
@@ -214,12 +214,12 @@ public class vehicle_selection : MonoBehaviour {
 				Unlock.SetActive(false);
 			}
 		}
-		if(val<4){
+		if(vehicle_index<4){
 			left.GetComponent<Button>().interactable=true;
 		}
 		// Index 0 is always treated as owned: this overrides the lock UI set above, and
 		// VehicleSelSelect plays it without checking VehicleSel1.
-		if(val==0){
+		if(vehicle_index==0){
 			Unlock.SetActive(false);
 			coin_need.SetActive(false);
 			right.GetComponent<Button>().interactable=false;
@@ -230,14 +230,14 @@ public class vehicle_selection : MonoBehaviour {
 	{
 		clickSound();
 		// Defaults to 0 when no index was ever saved.
-		counter=PlayerPrefs.GetInt("VehicleSelection",0);
-		if(counter==0){
+		selected_vehicle=PlayerPrefs.GetInt("VehicleSelection",0);
+		if(selected_vehicle==0){
 			GameObject.Find("Canvas").GetComponent<Canvas>().enabled=true;
 			loading.SetActive(true);
 			// The canvas and loading panel are switched on first; the ad call follows 0.1 s later.
 			Invoke("showAdd",0.1f);
 		}
-		else if(counter==1){
+		else if(selected_vehicle==1){
 			// Locked vehicle: show the coin hint for 2 s instead of loading.
 			if(PlayerPrefs.GetInt("VehicleSel2")==0){
 				coin_bar.SetActive(true);
@@ -249,7 +249,7 @@ public class vehicle_selection : MonoBehaviour {
 				Invoke("showAdd",0.1f);
 			}
      	}
-		else if(counter==2){
+		else if(selected_vehicle==2){
 			if(PlayerPrefs.GetInt("VehicleSel3")==0){
 				coin_bar.SetActive(true);
 				Invoke("remove_coinBar",2f);
@@ -260,7 +260,7 @@ public class vehicle_selection : MonoBehaviour {
 				Invoke("showAdd",0.1f);
 			}
 		}
-		else if(counter==3){
+		else if(selected_vehicle==3){
 			if(PlayerPrefs.GetInt("VehicleSel4")==0){
 				coin_bar.SetActive(true);
 				Invoke("remove_coinBar",2f);
@@ -271,7 +271,7 @@ public class vehicle_selection : MonoBehaviour {
 				Invoke("showAdd",0.1f);
 			}
 		}
-		else if(counter==4){
+		else if(selected_vehicle==4){
 			if(PlayerPrefs.GetInt("VehicleSel5")==0){
 				coin_bar.SetActive(true);
 				Invoke("remove_coinBar",2f);
@@ -318,18 +318,18 @@ public class vehicle_selection : MonoBehaviour {
 	public void unlock()
 	{
 		clickSound();
-		// Resyncs val with the saved index.
-		val =PlayerPrefs.GetInt("VehicleSelection");
+		// Resyncs vehicle_index with the saved index.
+		vehicle_index =PlayerPrefs.GetInt("VehicleSelection");
 		int coins = PlayerPrefs.GetInt("TotalCoins");
-		if(val==0){
+		if(vehicle_index==0){
 			if(coins >= 1000)
 			{
 				PlayerPrefs.SetInt("VehicleSel1",1);
 				GameObject.Find("coin_value").GetComponent<Text>().enabled=false;
 				coin_need.SetActive(false);
-				int ff =coins-1000;
-				GameObject.Find("Coin_text").GetComponent<Text>().text=ff.ToString();
-				PlayerPrefs.SetInt("TotalCoins",ff);
+				int coins_left =coins-1000;
+				GameObject.Find("Coin_text").GetComponent<Text>().text=coins_left.ToString();
+				PlayerPrefs.SetInt("TotalCoins",coins_left);
 				Unlock.SetActive(false);
 			}
 			else{
@@ -337,15 +337,15 @@ public class vehicle_selection : MonoBehaviour {
 				Invoke("remove_coinBar",2f);
 			}
 		}
-		else if(val==1){
+		else if(vehicle_index==1){
 			if(coins >= 1000)
 			{
 				PlayerPrefs.SetInt("VehicleSel2",1);
 				GameObject.Find("coin_value").GetComponent<Text>().enabled=false;
 				coin_need.SetActive(false);
-				int ff =coins-1000;
-				GameObject.Find("Coin_text").GetComponent<Text>().text=ff.ToString();
-				PlayerPrefs.SetInt("TotalCoins",ff);
+				int coins_left =coins-1000;
+				GameObject.Find("Coin_text").GetComponent<Text>().text=coins_left.ToString();
+				PlayerPrefs.SetInt("TotalCoins",coins_left);
 				Unlock.SetActive(false);
 			}
 			else{
@@ -353,15 +353,15 @@ public class vehicle_selection : MonoBehaviour {
 				Invoke("remove_coinBar",2f);
 			}
 		}
-		else if(val==2){
+		else if(vehicle_index==2){
 			if(coins >= 3000)
 			{
 				PlayerPrefs.SetInt("VehicleSel3",1);
 				GameObject.Find("coin_value").GetComponent<Text>().enabled=false;
 				coin_need.SetActive(false);
-				int ff =coins-3000;
-				GameObject.Find("Coin_text").GetComponent<Text>().text=ff.ToString();
-				PlayerPrefs.SetInt("TotalCoins",ff);
+				int coins_left =coins-3000;
+				GameObject.Find("Coin_text").GetComponent<Text>().text=coins_left.ToString();
+				PlayerPrefs.SetInt("TotalCoins",coins_left);
 				Unlock.SetActive(false);
 			}
 			else{
@@ -369,15 +369,15 @@ public class vehicle_selection : MonoBehaviour {
 				Invoke("remove_coinBar",2f);
 			}
 		}
-		else if(val==3){
+		else if(vehicle_index==3){
 			if(coins >= 5000)
 			{
 				PlayerPrefs.SetInt("VehicleSel4",1);
 				GameObject.Find("coin_value").GetComponent<Text>().enabled=false;
 				coin_need.SetActive(false);
-				int ff =coins-5000;
-				GameObject.Find("Coin_text").GetComponent<Text>().text=ff.ToString();
-				PlayerPrefs.SetInt("TotalCoins",ff);
+				int coins_left =coins-5000;
+				GameObject.Find("Coin_text").GetComponent<Text>().text=coins_left.ToString();
+				PlayerPrefs.SetInt("TotalCoins",coins_left);
 				Unlock.SetActive(false);
 			}
 			else{
@@ -385,15 +385,15 @@ public class vehicle_selection : MonoBehaviour {
 				Invoke("remove_coinBar",2f);
 			}
 		}
-		else if(val==4){
+		else if(vehicle_index==4){
 			if(coins >= 10000)
 			{
 				PlayerPrefs.SetInt("VehicleSel5",1);
 				GameObject.Find("coin_value").GetComponent<Text>().enabled=false;
 				coin_need.SetActive(false);
-				int ff =coins-10000;
-				GameObject.Find("Coin_text").GetComponent<Text>().text=ff.ToString();
-				PlayerPrefs.SetInt("TotalCoins",ff);
+				int coins_left =coins-10000;
+				GameObject.Find("Coin_text").GetComponent<Text>().text=coins_left.ToString();
+				PlayerPrefs.SetInt("TotalCoins",coins_left);
 				Unlock.SetActive(false);
 			}
 			else{
@@ -418,19 +418,19 @@ public class vehicle_selection : MonoBehaviour {
 	/// </summary>
 	public void backToLevel()
 	{
-		val =PlayerPrefs.GetInt("VehicleSelection");
+		vehicle_index =PlayerPrefs.GetInt("VehicleSelection");
 		clickSound();
 		veh_Sel.SetActive(false);
 		lev_Sel.SetActive(true);
-		if(val==1 && PlayerPrefs.GetInt("VehicleSel2")==0)
+		if(vehicle_index==1 && PlayerPrefs.GetInt("VehicleSel2")==0)
 			PlayerPrefs.SetInt("VehicleSelection",0);
-		else if(val==2 && PlayerPrefs.GetInt("VehicleSel3")==0)
+		else if(vehicle_index==2 && PlayerPrefs.GetInt("VehicleSel3")==0)
 			PlayerPrefs.SetInt("VehicleSelection",0);
-		else if(val==3 && PlayerPrefs.GetInt("VehicleSel4")==0)
+		else if(vehicle_index==3 && PlayerPrefs.GetInt("VehicleSel4")==0)
 			PlayerPrefs.SetInt("VehicleSelection",0);
-		else if(val==4 && PlayerPrefs.GetInt("VehicleSel5")==0)
+		else if(vehicle_index==4 && PlayerPrefs.GetInt("VehicleSel5")==0)
 			PlayerPrefs.SetInt("VehicleSelection",0);
-		val=0;
+		vehicle_index=0;
 		for(int i=0;i<vehicle.Length;i++){
 			vehicle[i].SetActive(false);
 		}
