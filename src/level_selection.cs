@@ -11,7 +11,7 @@ using ChartboostSDK;
 /// </summary>
 public class level_selection : MonoBehaviour {
     private int hl;
-	private int val;
+	private int highest_level;
 	public int totalLevels;
 	public int pageNo;
 
@@ -34,11 +34,11 @@ public class level_selection : MonoBehaviour {
         // play.
         Admob.Instance().initAdmob(mainUI.banner, mainUI.inter);
         Admob.Instance().loadInterstitial();
-        // Clamped to 10 so index val - 1 stays inside the 10-entry arrays.
-        val = PlayerPrefs.GetInt ("HighestLevelA1", 1);
-		if (val > 10)
+        // Clamped to 10 so index highest_level - 1 stays inside the 10-entry arrays.
+        highest_level = PlayerPrefs.GetInt ("HighestLevelA1", 1);
+		if (highest_level > 10)
 		{
-			val = 10;
+			highest_level = 10;
 		}
 			hlA1 = PlayerPrefs.GetInt ("HighestLevelA1", 1);
 			if (hlA1 > 10) 
@@ -79,15 +79,15 @@ public class level_selection : MonoBehaviour {
 		{
 			selectedImage [i].SetActive (false);
 		}
-		selectedImage [val - 1].SetActive (true);
+		selectedImage [highest_level - 1].SetActive (true);
         LevelSelectButton.SetActive (true);
-        // Unlocks the first val levels, e.g. val 4 hides the locks on levels 1 to 4.
-        for (int i = 0; i < val; i++)
+        // Unlocks levels 1 to highest_level, e.g. 4 hides the locks on levels 1 to 4.
+        for (int i = 0; i < highest_level; i++)
         {
             lock_lev[i].SetActive(false);
         }
         // Preselects the highest unlocked level, so pressing play right away starts it.
-        PlayerPrefs.SetInt("SelectLevel", val);
+        PlayerPrefs.SetInt("SelectLevel", highest_level);
         // Here "right" goes to lower pages and "left" to higher ones, as press_left/press_right
         // show.
         if (pageNo <= 0)
@@ -315,7 +315,7 @@ public class level_selection : MonoBehaviour {
 		{
 			left.GetComponent<Button>().interactable = true;
 		}
-		if (val <= 0)
+		if (highest_level <= 0)
 		{
 			right.GetComponent<Button>().interactable = false;
 		}
