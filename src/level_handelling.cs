@@ -83,7 +83,7 @@ public class level_handelling : MonoBehaviour {
     public static bool IsComplete = false;
     public ParticleSystem PloughDust;
     public static bool IsPloughing = false;
-    private bool donefield;
+    private bool fieldPending;
 
     int min, sec;
 
@@ -117,7 +117,7 @@ public class level_handelling : MonoBehaviour {
         WaterFallParTicle.SetActive(false);
         fieldTaskEnd.SetActive(false);
         fieldTaskStart.SetActive(false);
-        donefield = true;
+        fieldPending = true;
         ploughBtn.SetActive(false);
         ploughStopBtn.SetActive(false);
         seedBag.SetActive(false);
@@ -183,11 +183,11 @@ public class level_handelling : MonoBehaviour {
     public static float time ;
     void Update()
     {
-        if (donefield == true)
+        if (fieldPending == true)
         {
             // && binds tighter than ||, so this reads fieldPercent >= 45 OR (cropFieldPercent >=
-            // 700 AND donefield); donefield is already true inside this branch either way.
-            if (FieldHandelling.fieldPercent >=45 || cropfield.cropFieldPercent >= 700 && donefield == true)
+            // 700 AND fieldPending); fieldPending is already true inside this branch either way.
+            if (FieldHandelling.fieldPercent >=45 || cropfield.cropFieldPercent >= 700 && fieldPending == true)
             {
                 donePloughing();
             }
@@ -410,12 +410,12 @@ public class level_handelling : MonoBehaviour {
     }
 
     /// <summary>
-    /// Clearing donefield makes this fire once instead of every frame after the field threshold is
-    /// reached.
+    /// Clearing fieldPending makes this fire once instead of every frame after the field threshold
+    /// is reached.
     /// </summary>
     void donePloughing()
     {
-        donefield = false;
+        fieldPending = false;
         fieldTaskEnd.SetActive(true);
     }
 
