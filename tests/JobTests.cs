@@ -5,11 +5,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test for each job of shared/JOBS.md, played through the host's scenes.</summary>
+/// <summary>One test for each thing the game does, played through the host's scenes.</summary>
 public class JobTests : GameTest
 {
     [Fact]
-    public void Job01_SplashLoadsTheMenuAfterOneSecond()
+    public void SplashLoadsTheMenuAfterOneSecond()
     {
         Do("wait 0.9");
         Assert.Equal(0, Scene);
@@ -18,7 +18,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job02_MenuStartShowsAdsLoadingThenTheMenu()
+    public void MenuStartShowsAdsLoadingThenTheMenu()
     {
         Load(1, ("Sound", 0));
         Do("wait 0.9");
@@ -36,7 +36,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job03_MenuButtons()
+    public void MenuButtons()
     {
         Load(1);
         Do("wait 3.1", "call mainUI.Play");
@@ -56,7 +56,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job04_SoundTogglesMusicIconsAndClicks()
+    public void SoundTogglesMusicIconsAndClicks()
     {
         Load(1);
         Do("wait 3.1", "call mainUI.sound_on", "call mainUI.Play");
@@ -73,7 +73,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job05_LevelSelectionOpensAtTheHighestLevel()
+    public void LevelSelectionOpensAtTheHighestLevel()
     {
         LevelSelection(("HighestLevelA1", 5));
         Assert.Equal(new[] { false, true, false }, Script<level_selection>().pages.Select(p => p.activeInHierarchy));
@@ -86,7 +86,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job06_PickALevelAndTurnThePages()
+    public void PickALevelAndTurnThePages()
     {
         LevelSelection(("HighestLevelA1", 2));
         Do("call level_selection.level2");
@@ -104,7 +104,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job07_PlayALevelAfterTheAdChain()
+    public void PlayALevelAfterTheAdChain()
     {
         LevelSelection();
         Do("call level_selection.common", "wait 0.2");
@@ -118,7 +118,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job08_GarageBrowsesWithLockAndPrice()
+    public void GarageBrowsesWithLockAndPrice()
     {
         Garage(("TotalCoins", 1500), ("VehicleSelection", 3));
         Assert.True(Shown("VehicleSelection"));
@@ -135,7 +135,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job09_BuyAVehicle()
+    public void BuyAVehicle()
     {
         Garage(("TotalCoins", 1500));
         Do("call vehicle_selection.press_left", "call vehicle_selection.unlock");
@@ -146,7 +146,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job10_DriveTheChosenVehicle()
+    public void DriveTheChosenVehicle()
     {
         Garage(("VehicleSel2", 1));
         Do("call vehicle_selection.press_left", "call vehicle_selection.VehicleSelSelect");
@@ -160,7 +160,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job11_AFinishedRewardedAdPays500()
+    public void AFinishedRewardedAdPays500()
     {
         Garage(("TotalCoins", 100));
         Do("call AdManager.ShowAd");
@@ -170,7 +170,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job12_ShowroomSpinsHalfADegreeAFrame()
+    public void ShowroomSpinsHalfADegreeAFrame()
     {
         LevelSelection();
         Do("call level_selection.Garage", "wait 1");
@@ -179,7 +179,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job13_LevelStartPlacesTheTractorAndRunsTheIntro()
+    public void LevelStartPlacesTheTractorAndRunsTheIntro()
     {
         Load(2, ("SelectLevel", 6), ("VehicleSelection", 2));
         Do("wait 0.1");
@@ -200,7 +200,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job14_TimerRunsOutIntoAFail()
+    public void TimerRunsOutIntoAFail()
     {
         Load(2);
         Do("wait 10");
@@ -215,7 +215,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job15_AttachingOnLevelOneCompletesIt()
+    public void AttachingOnLevelOneCompletesIt()
     {
         Level(1);
         Do("call level_handelling.lockButton");
@@ -230,7 +230,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job16_PloughingFortyFiveTilesEndsTheFieldTask()
+    public void PloughingFortyFiveTilesEndsTheFieldTask()
     {
         Level(2);
         Do("call level_handelling.lockButton", "wait 3", "call level_handelling.StartPlough");
@@ -243,7 +243,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job17_MarketShowsTheCargoThenTheEndPoint()
+    public void MarketShowsTheCargoThenTheEndPoint()
     {
         Level(3);
         Do("call level_handelling.lockButton", "wait 3.1");
@@ -262,7 +262,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job18_WaterPointFillsTheTank()
+    public void WaterPointFillsTheTank()
     {
         Level(5);
         Do("call level_handelling.lockButton", "wait 3.1", "touch Tractor Water");
@@ -281,7 +281,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job19_SteeringWheelIsOffDuringTheCutscene()
+    public void SteeringWheelIsOffDuringTheCutscene()
     {
         Level(4);
         Do("call level_handelling.lockButton");
@@ -291,7 +291,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job20_CompletingSavesTheTimeLeft()
+    public void CompletingSavesTheTimeLeft()
     {
         Level(4);
         Do("call level_handelling.LevelComplete", "wait 0.3");
@@ -300,7 +300,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job21_ResultPaysFiveCashPerSecondLeft()
+    public void ResultPaysFiveCashPerSecondLeft()
     {
         level_handelling.IsComplete = true;
         Load(3, ("SelectLevel", 3), ("HighestLevelA1", 3), ("TotalTime", 40), ("TotalCoins", 100));
@@ -315,7 +315,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job22_ResultButtons()
+    public void ResultButtons()
     {
         Load(3);
         Do("wait 0.1", "call level_end.Restart");
